@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class BallSpawnBrick : MonoBehaviour {
+
+	public Brick brickScript;
+	public GameObject ball;
+	public GameObject thisBrick;
+	
+	void Start () {
+		
+	}
+	
+
+	void Update ()
+	{		
+		// This fires once the brick reaches colour level 0, but never within the first second
+		// after load.
+		if((brickScript.colorChange == 0) && (Time.timeSinceLevelLoad > 1))
+		{
+			instantBall2();
+		}
+	}
+	
+	void instantBall2()
+	{
+		GameObject brickBall = Instantiate(ball,new Vector3(thisBrick.transform.position.x,thisBrick.transform.position.y, thisBrick.transform.position.z), Quaternion.identity);
+			
+		brickBall.GetComponent<Ball>().hasStarted = true;
+		brickBall.GetComponent<Rigidbody2D>().velocity = new Vector2(8f,8f);
+		
+		// The brick is removed outside Brick's destroy path, so the count is dropped here.
+		// DestroyImmediate stops a second ball from spawning next frame.
+		LevelManager.breakableCount--;
+		DestroyImmediate(thisBrick);
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public sealed class MonoPInvokeCallbackAttribute : System.Attribute
+{
+	public MonoPInvokeCallbackAttribute(System.Type type)
+	{
+	}
+}
+
+public class ScrollingUVs_Layers : MonoBehaviour
+{
+	public Vector2 uvAnimationRate = new Vector2( 1.0f, 0.0f );
+	public string textureName = "_MainTex";
+	
+	Vector2 uvOffset = Vector2.zero;
+	
+	void LateUpdate() 
+	{
+		// The offset keeps growing while the renderer is disabled, so scrolling resumes at the
+		// advanced position.
+		uvOffset += ( uvAnimationRate * Time.deltaTime );
+		if( GetComponent<Renderer>().enabled )
+		{
+			// sharedMaterial, so every object using this material scrolls together.
+			GetComponent<Renderer>().sharedMaterial.SetTextureOffset( textureName, uvOffset );
+		}
+	}
+}
