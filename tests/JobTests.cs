@@ -99,8 +99,8 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void BallContactSoundsAndNudgesOnlyAfterLaunch () {
-		Ball ball = LevelBall();
+	public void BallContactSoundsAndNudgesOnlyAfterLaunchAndBallsMeetOnce () {
+		Ball ball = LevelBall(), other = NewBall(ball.paddle);
 		Rigidbody2D body = ball.GetComponent<Rigidbody2D>();
 		GameObject wall = Solid("Wall");
 		Host.Frame();
@@ -108,21 +108,13 @@ public class JobTests {
 		Assert.False(ball.GetComponent<AudioSource>().isPlaying);
 		Assert.Equal(Vector2.zero, body.velocity);
 		ball.hasStarted = true;
-		body.velocity = new Vector2(0f, 10.5f);
 		Host.Contact(ball.gameObject, wall);
 		Assert.True(ball.GetComponent<AudioSource>().isPlaying);
-		Assert.NotEqual(new Vector2(0f, 10.5f), body.velocity);
-	}
-
-	[Fact]
-	public void TwoBallsMeetOnlyOnce () {
-		Ball ball = LevelBall(), other = NewBall(ball.paddle);
-		Host.Frame();
-		ball.hasStarted = true;
+		Assert.NotEqual(Vector2.zero, body.velocity);
 		Host.Contact(ball.gameObject, other.gameObject);
-		ball.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+		body.velocity = Vector2.zero;
 		Host.Contact(other.gameObject, ball.gameObject);
-		Assert.Equal(Vector2.zero, ball.GetComponent<Rigidbody2D>().velocity);
+		Assert.Equal(Vector2.zero, body.velocity);
 	}
 
 	[Fact]

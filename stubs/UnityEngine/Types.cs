@@ -17,7 +17,6 @@ namespace UnityEngine {
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public override string ToString() { return $"({x:0.##}, {y:0.##})"; }
 	}
 
 	public struct Vector3 {
@@ -73,7 +72,6 @@ namespace UnityEngine {
 		public static Color blue { get { return new Color(0f, 0f, 1f); } }
 		public static Color green { get { return new Color(0f, 1f, 0f); } }
 		public static Color white { get { return new Color(1f, 1f, 1f); } }
-		public override string ToString() { return $"RGBA({r:0.##}, {g:0.##}, {b:0.##}, {a:0.##})"; }
 	}
 
 	public class Material {
