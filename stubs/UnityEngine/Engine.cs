@@ -211,11 +211,14 @@ namespace UnityEngine {
 			Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
 			if (!a || !b || !a.active || !b.active || ca == null || cb == null || !ca.enabled || !cb.enabled
 				|| ignored.Contains((ca, cb)) || ignored.Contains((cb, ca))) return;
-			foreach (MonoBehaviour m in a.components.OfType<MonoBehaviour>().ToArray()) {
-				Send(m, "OnCollisionEnter2D", new Collision2D { gameObject = b, collider = cb });
-			}
-			foreach (MonoBehaviour m in b.components.OfType<MonoBehaviour>().ToArray()) {
-				Send(m, "OnCollisionEnter2D", new Collision2D { gameObject = a, collider = ca });
+			Touch(a, b, cb);
+			Touch(b, a, ca);
+		}
+
+		// Each script of one side hears of the other side.
+		static void Touch(GameObject self, GameObject other, Collider2D otherCollider) {
+			foreach (MonoBehaviour m in self.components.OfType<MonoBehaviour>().ToArray()) {
+				Send(m, "OnCollisionEnter2D", new Collision2D { gameObject = other, collider = otherCollider });
 			}
 		}
 
