@@ -28,9 +28,10 @@ public class BallSpawnBrick : MonoBehaviour {
 		brickBall.GetComponent<Ball>().hasStarted = true;
 		brickBall.GetComponent<Rigidbody2D>().velocity = new Vector2(8f,8f);
 		
-		// The brick is removed outside Brick's destroy path, so the count is dropped here.
-		// DestroyImmediate stops a second ball from spawning next frame.
+		// The brick is removed outside Brick's destroy path, so the count is dropped and the
+		// level checked here. DestroyImmediate stops a second ball from spawning next frame.
 		LevelManager.breakableCount--;
+		brickScript.levelManager.BrickDestoyed();
 		DestroyImmediate(thisBrick);
 	}
 }

@@ -24,7 +24,6 @@ public class Brick : MonoBehaviour {
 		if(isBreakable)
 		{
 			LevelManager.breakableCount++;
-			HandleHits();
 		}
 		// The inspector colorChange is the starting colour level, and maxHits is one above it.
 		maxHits = colorChange + 1;
@@ -57,12 +56,12 @@ public class Brick : MonoBehaviour {
 	void OneHitKill()
 	{
 		timesHit++;
-		// With the fireball active the first hit always destroys the brick. colorChange is set to
-		// 0 before that, so readers see the final level this frame.
+		// With the fireball active the first hit always destroys the brick. colorChange is set
+		// below 0 before that, so readers see the brick gone this frame and none takes it over.
 		maxHits = 1;
 		if(timesHit >= maxHits)
 		{
-			colorChange = 0;
+			colorChange = -1;
 			LevelManager.breakableCount--;
 			levelManager.BrickDestoyed();
 			PuffSmoke();
@@ -73,7 +72,6 @@ public class Brick : MonoBehaviour {
 	void HandleHits()
 	{
 		timesHit++;
-		maxHits = colorChange + 1;
 		if(timesHit >= maxHits)
 		{
 			LevelManager.breakableCount--;

@@ -27,9 +27,6 @@ public class LaserShoot : MonoBehaviour
             InstantiateLaser();
             // Resets the timer to zero.
             timer = Time.deltaTime - Time.deltaTime;
-            // Each shot starts a new 10 s shutdown coroutine, so lasers stop 10 seconds after the
-            // first pair, and later coroutines repeat the shutdown.
-            StartCoroutine(TimeToStayActive());
         }
     }
 
@@ -48,11 +45,14 @@ public class LaserShoot : MonoBehaviour
     }
 
     /// <summary>
-    /// Switches lasers on; the first pair fires once the timer reaches 1 second.
+    /// Switches lasers on for 10 seconds; the first pair fires once the timer reaches 1 second.
     /// </summary>
     public void RunLaser(){
         runLaser = true;
         laserGun.gameObject.SetActive(true);
+        // A new pickup drops the earlier pickup's shutdown and starts its own.
+        StopAllCoroutines();
+        StartCoroutine(TimeToStayActive());
     }
 
 }

@@ -159,10 +159,10 @@ public class JobTests {
 
 	[Fact]
 	public void BrickShowsItsLevelAndBreaksWithASmokePuff () {
-		Brick red = NewBrick(3), yellow = NewBrick(2), blue = NewBrick(1);
+		Brick red = NewBrick(3), yellow = NewBrick(2), blue = NewBrick(1), green = NewBrick(0);
 		Host.Frame();
-		Assert.Equal(3, LevelManager.breakableCount);
-		Assert.Equal(new[] { Color.red, Color.yellow, Color.blue }, new[] { red, yellow, blue }.Select(b => b.cube.GetComponent<Renderer>().material.color));
+		Assert.Equal(4, LevelManager.breakableCount);
+		Assert.Equal(new[] { Color.red, Color.yellow, Color.blue, Color.green }, new[] { red, yellow, blue, green }.Select(b => b.cube.GetComponent<Renderer>().material.color));
 		GameObject ball = Solid("Ball");
 		Host.Contact(ball, blue.gameObject);
 		Host.Frame();
@@ -170,16 +170,20 @@ public class JobTests {
 		Host.Contact(ball, blue.gameObject);
 		Host.Frame();
 		Assert.False(blue);
-		Assert.Equal(2, LevelManager.breakableCount);
+		Assert.Equal(3, LevelManager.breakableCount);
 		GameObject puff = Host.Scene.Single(o => o.name == "Smoke(Clone)");
 		Assert.Equal(Color.yellow, puff.GetComponent<ParticleSystem>().startColor);
 		Assert.Equal(blue.transform.position, puff.transform.position);
-		for(int hits = 1; hits <= 3; hits++)
+		// A red brick steps down through every level, then breaks on the fourth hit.
+		foreach (Color level in new[] { Color.yellow, Color.blue, Color.green })
 		{
-			Assert.True(red);
 			Host.Contact(ball, red.gameObject);
 			Host.Frame();
+			Assert.Equal(level, red.cube.GetComponent<Renderer>().material.color);
 		}
+		Assert.True(red);
+		Host.Contact(ball, red.gameObject);
+		Host.Frame();
 		Assert.False(red);
 	}
 
@@ -232,7 +236,7 @@ public class JobTests {
 
 	[Fact]
 	public void BallSpawnBrickLaunchesABallAfterTheFirstSecond () {
-		Brick brick = LastHitBrick();
+		Brick brick = LastHitBrick(), other = NewBrick(1);
 		BallSpawnBrick spawner = brick.gameObject.AddComponent<BallSpawnBrick>();
 		spawner.brickScript = brick;
 		spawner.thisBrick = brick.gameObject;
@@ -246,7 +250,30 @@ public class JobTests {
 		Assert.Equal(new Vector2(8f, 8f), spawned.GetComponent<Rigidbody2D>().velocity);
 		Assert.Equal(new Vector3(3f, 7f, 0f), spawned.transform.position);
 		Assert.False(brick);
-		Assert.Equal(0, LevelManager.breakableCount);
+		Assert.Equal(1, LevelManager.breakableCount);
+		// A spawn brick that the fire ball breaks is counted once and spawns no ball.
+		Object.DestroyImmediate(spawned);
+		BallSpawnBrick burnt = new GameObject("Spawner").AddComponent<BallSpawnBrick>();
+		burnt.brickScript = NewBrick(1);
+		burnt.thisBrick = burnt.brickScript.gameObject;
+		burnt.ball = spawner.ball;
+		Host.Frame();
+		Brick.fireBallActive = true;
+		Host.Contact(Solid("Ball"), burnt.thisBrick);
+		Host.Frame();
+		Assert.Equal(0, Count("Ball(Clone)"));
+		Assert.Equal(1, LevelManager.breakableCount);
+		// A spawn brick that goes last brings the menu back.
+		BallSpawnBrick last = other.gameObject.AddComponent<BallSpawnBrick>();
+		last.brickScript = other;
+		last.thisBrick = other.gameObject;
+		last.ball = spawner.ball;
+		Brick.fireBallActive = false;
+		int loaded = -1;
+		SceneManager.sceneLoaded = scene => loaded = scene.buildIndex;
+		Host.Contact(Solid("Ball"), other.gameObject);
+		Host.Frame();
+		Assert.Equal(0, loaded);
 	}
 
 	[Fact]
@@ -361,12 +388,20 @@ public class JobTests {
 		Assert.Equal(3, Count("Laser(Clone)"));
 		Host.Run(1f);
 		Assert.False(pair[1]);
-		Host.Run(7.8f);
+		Host.Run(6.8f);
 		Assert.True(shoot.laserGun.activeSelf);
 		Host.Run(0.2f);
 		Assert.False(shoot.laserGun.activeSelf);
 		Host.Run(3f);
 		Assert.Equal(0, Count("Laser(Clone)"));
+		// A second pickup within the ten seconds runs its own ten seconds.
+		shoot.RunLaser();
+		Host.Run(6f);
+		shoot.RunLaser();
+		Host.Run(9.9f);
+		Assert.True(shoot.laserGun.activeSelf);
+		Host.Run(0.2f);
+		Assert.False(shoot.laserGun.activeSelf);
 	}
 
 	[Fact]

@@ -99,6 +99,10 @@ namespace UnityEngine {
 		public void StartCoroutine(string methodName) {
 			StartCoroutine((IEnumerator)Host.Send(this, methodName));
 		}
+
+		public void StopAllCoroutines() {
+			Host.routines.RemoveAll(r => r.owner == this);
+		}
 	}
 
 	public class Transform {
