@@ -83,7 +83,7 @@ public class Brick : MonoBehaviour {
 	
 	void PuffSmoke()
 	{
-		GameObject smokePuff = Instantiate(smoke,this.transform.position,Quaternion.identity) as GameObject;
+		GameObject smokePuff = Instantiate(smoke,this.transform.position,Quaternion.identity);
 		// The smoke takes this object's SpriteRenderer colour, not the cube's material colour.
 		smokePuff.GetComponent<ParticleSystem>().startColor = gameObject.GetComponent<SpriteRenderer>().color;
 	}

@@ -25,8 +25,7 @@ public class LaserShoot : MonoBehaviour
         if (runLaser && timer >= 1)
         {
             InstantiateLaser();
-            // Resets the timer to zero.
-            timer = Time.deltaTime - Time.deltaTime;
+            timer = 0;
         }
     }
 
