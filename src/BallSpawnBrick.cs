@@ -17,11 +17,11 @@ public class BallSpawnBrick : MonoBehaviour {
 		// after load.
 		if((brickScript.colorChange == 0) && (Time.timeSinceLevelLoad > 1))
 		{
-			instantBall2();
+			InstantiateBall();
 		}
 	}
 	
-	void instantBall2()
+	void InstantiateBall()
 	{
 		GameObject brickBall = Instantiate(ball,new Vector3(thisBrick.transform.position.x,thisBrick.transform.position.y, thisBrick.transform.position.z), Quaternion.identity);
 			

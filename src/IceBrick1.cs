@@ -9,21 +9,21 @@ public class IceBrick1 : MonoBehaviour {
 	public Brick brick;
 	public GameObject mainCamera;
 	public GameObject cube;
-	private bool iceBallActive2;
+	private bool iceBallActive;
 	private BoxCollider2D coll;
 	private float timeToRunIce = 10.0f;
 	// Use this for initialization
 	void Start () {
 		coll = GetComponent<BoxCollider2D>();
-		iceBallActive2 = false;
+		iceBallActive = false;
 	}
 	// Update is called once per frame
 	void FixedUpdate () {
 		// Called before the trigger check, so on the triggering step the frost effect is switched
 		// off and only comes on at the next step.
 		IceBallHit();
-		if(Time.timeSinceLevelLoad > 10.5f && brick.colorChange == 0 && iceBallActive2 == false){
-			iceBallActive2 = true;
+		if(Time.timeSinceLevelLoad > 10.5f && brick.colorChange == 0 && iceBallActive == false){
+			iceBallActive = true;
 			StartCoroutine(TimeToStayActive());
 			cube.gameObject.SetActive(false);
 			// Uses FrostEffect1 rather than FrostEffect, so this brick drives a separate camera
@@ -35,12 +35,12 @@ public class IceBrick1 : MonoBehaviour {
 	}
 
 	void IceBallHit(){
-		if(iceBallActive2){
+		if(iceBallActive){
 			iceRenderBrick.gameObject.SetActive(true);
 			iceColliderPlaySpace.gameObject.SetActive(true);
 			mainCamera.GetComponent<FrostEffect1>().enabled = true;
 		} else {
-			iceBallActive2 = false;
+			iceBallActive = false;
 			iceColliderPlaySpace.gameObject.SetActive(false);
 			mainCamera.GetComponent<FrostEffect1>().enabled = false;
 		}
@@ -51,7 +51,7 @@ public class IceBrick1 : MonoBehaviour {
 		// After 10 seconds the effect ends and the brick is destroyed; breakableCount was already
 		// decreased when triggered.
 		yield return new WaitForSeconds(timeToRunIce);
-		iceBallActive2 = false;
+		iceBallActive = false;
 		iceRenderBrick.gameObject.SetActive(false);
 		iceColliderPlaySpace.gameObject.SetActive(false);
 		mainCamera.GetComponent<FrostEffect1>().enabled = false;
