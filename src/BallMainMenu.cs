@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class BallMainMenu : MonoBehaviour {
 
-	Rigidbody2D rb;
-	
 	void Start () {
 		// This is a one-time push, and nothing in this script keeps the speed up afterwards.
 		GetComponent<Rigidbody2D>().velocity = new Vector2(2f,4f);

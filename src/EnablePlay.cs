@@ -19,7 +19,6 @@ public class EnablePlay : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        Scene currentScene = SceneManager.GetActiveScene();
         StartCoroutine("EnablePlaySpace");
     }
 
