@@ -1,4 +1,4 @@
-// One test a job, through the game's scripts over the engine stand-in, then the rules they rest on.
+// What the game does, through its scripts over the engine stand-in, then the rules they rest on.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,9 +7,9 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class GameTests {
 
-	public JobTests () {
+	public GameTests () {
 		PlayerPrefs.DeleteAll();
 		LevelManager.breakableCount = 0;
 		SceneManager.sceneLoaded = null;
